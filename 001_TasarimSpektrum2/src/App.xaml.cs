@@ -1,0 +1,14 @@
+using System.Runtime.Versioning;
+using System.Windows;
+using Microsoft.Windows.Controls.Ribbon;
+using TSCL;
+
+namespace TasarimSpektrum_2
+{
+    /// <summary>
+    /// Interaction logic for App.xaml
+    /// </summary>
+    public partial class App : Application
+    {
+    }
+}
