@@ -110,7 +110,7 @@ namespace TSCL
                 // and isolated codes get 5 PGA values (100, 250, 475, 1000, 2475). DLH gets 10
                 // values: five SS, then five S1. Every other code gets 15 values: PGA, then SS,
                 // then S1. The calculators read entries by these fixed indices.
-                if (code.Equals(Constants.CodeName.AASHTO2007) || code.Equals(Constants.CodeName.AASHTOISolated))
+                if (code.Equals(Constants.CodeName.AASHTO2007) || code.Equals(Constants.CodeName.AASHTOIsolated))
                 {
 
                     double first = firstData.PGA100 < secondData.PGA100 ? secondData.PGA100 : firstData.PGA100;

@@ -54,7 +54,7 @@ namespace TSCL
         }
 
         /// <summary>
-        /// Only the AASHTO2007, AASHTOISolated and DLH values change the array layout in
+        /// Only the AASHTO2007, AASHTOIsolated and DLH values change the array layout in
         /// LargestPGA; every other value gets the 15-entry layout.
         /// </summary>
         public enum CodeName
@@ -62,9 +62,9 @@ namespace TSCL
             None,
             AASHTO2007,
             AASHTO2012,
-            AASHTOISolated,
+            AASHTOIsolated,
             DLH,
-            Eurocode,
+            EUROCODE8,
             Custom
         };
     }
