@@ -1,6 +1,6 @@
 using System.Runtime.Versioning;
 using System.Windows;
-using Microsoft.Windows.Controls.Ribbon;
+using System.Windows.Controls.Ribbon;
 using TSCL;
 
 namespace TasarimSpektrum_2

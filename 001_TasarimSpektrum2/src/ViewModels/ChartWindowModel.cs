@@ -90,7 +90,6 @@ namespace TasarimSpektrum_2.ViewModels
                     MarkerSize = 1.5,
                     MarkerStroke = OxyColor.Parse(allColors[i]),
                     CanTrackerInterpolatePoints = true,
-                    Smooth = false,
                     Color = OxyColor.Parse(allColors[i]),
                     Title = data[i].SeriesName,
                 };
@@ -108,8 +107,9 @@ namespace TasarimSpektrum_2.ViewModels
             PlotModel.IsLegendVisible = true;
             PlotModel.LegendFontSize = 16;
 
-            var xAxis = new LinearAxis(AxisPosition.Bottom)
+            var xAxis = new LinearAxis
             {
+                Position = AxisPosition.Bottom,
                 MajorGridlineStyle = LineStyle.None,
                 MinorGridlineStyle = LineStyle.None,
                 IsAxisVisible = true,
@@ -118,7 +118,7 @@ namespace TasarimSpektrum_2.ViewModels
             };
             PlotModel.Axes.Add(xAxis);
 
-            var yAxis = new LinearAxis(AxisPosition.Left) { MajorGridlineStyle = LineStyle.None, MinorGridlineStyle = LineStyle.None, IsAxisVisible = true, TitleFontSize = 16,
+            var yAxis = new LinearAxis { Position = AxisPosition.Left, MajorGridlineStyle = LineStyle.None, MinorGridlineStyle = LineStyle.None, IsAxisVisible = true, TitleFontSize = 16,
                 Title = "Spektrum Degeri" };
             PlotModel.Axes.Add(yAxis);
         }
@@ -127,8 +127,9 @@ namespace TasarimSpektrum_2.ViewModels
         {
             PlotModel.IsLegendVisible = false;
 
-            var xAxis = new LinearAxis(AxisPosition.Bottom)
+            var xAxis = new LinearAxis
             {
+                Position = AxisPosition.Bottom,
                 MajorGridlineStyle = LineStyle.None,
                 MinorGridlineStyle = LineStyle.None,
                 IsAxisVisible = true,
@@ -139,8 +140,9 @@ namespace TasarimSpektrum_2.ViewModels
             };
             PlotModel.Axes.Add(xAxis);
 
-            var yAxis = new LinearAxis(AxisPosition.Left)
+            var yAxis = new LinearAxis
             {
+                Position = AxisPosition.Left,
                 MajorGridlineStyle = LineStyle.None,
                 MinorGridlineStyle = LineStyle.None,
                 IsAxisVisible = true,
