@@ -44,9 +44,9 @@ namespace TSCL
             double parsedText = Convert.ToDouble(text);
             double firstValueText = NearestDouble(text);
             
-            // Exact double equality holds only when the snapped value reproduces the parsed one
-            // bit for bit. Otherwise the else-branches still bracket the input correctly.
-            if (firstValueText.Equals(parsedText))
+            // The snapped value carries drift from the multiply-by-0.2 step, so it is rounded to
+            // one decimal before it is compared with the input; a grid value then gives its line.
+            if (Math.Round(firstValueText, 1).Equals(parsedText))
             {
                 secondValue = firstValueText;
                 firstValue = firstValueText;
@@ -851,7 +851,7 @@ namespace TSCL
                     }
                     else if (s1[i] > 0.1 && s1[i] <= 0.2)
                     {
-                        fv[i] = -3.0 * s1[i] + 3.6;
+                        fv[i] = -3.0 * s1[i] + 3.8;
                     }
                     else
                     {
