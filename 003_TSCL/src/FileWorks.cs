@@ -130,7 +130,7 @@ namespace TSCL
             var dataList = new List<LocationData>();
             string lineValue;
             var numberFormatInfo = new System.Globalization.NumberFormatInfo();
-            numberFormatInfo.NumberDecimalSeparator = ",";
+            numberFormatInfo.NumberDecimalSeparator = Thread.CurrentThread.CurrentCulture.NumberFormat.NumberDecimalSeparator;
 
             using (StreamReader sr = new StreamReader(filePath))
             {
@@ -139,8 +139,8 @@ namespace TSCL
                 while (sr.Peek() > -1)
                 {
                     lineValue = sr.ReadLine();
-                    // Commas are replaced with the current culture's decimal separator before the
-                    // fields are parsed with the comma-based format.
+                    // Commas are replaced with the current culture's decimal separator, which the
+                    // fields are then parsed with.
                     lineValue = lineValue.Replace(',', Convert.ToChar(Thread.CurrentThread.CurrentCulture.NumberFormat.NumberDecimalSeparator));
                     var lineArray = lineValue.Split(';');
                     singleData = new LocationData(Convert.ToDouble(lineArray[0], numberFormatInfo),
@@ -267,6 +267,7 @@ namespace TSCL
                 // Overwrites any existing file at the target path, so reusing a file name replaces
                 // that database.
                 File.Copy(tmpFilePath, fullTargetPath, true);
+                File.Delete(tmpFilePath);
             }
             else
             {
@@ -291,7 +292,7 @@ namespace TSCL
         public static bool CheckCustomPGAFile(string filePath)
         {
             var numberFormatInfo = new System.Globalization.NumberFormatInfo();
-            numberFormatInfo.NumberDecimalSeparator = ",";
+            numberFormatInfo.NumberDecimalSeparator = Thread.CurrentThread.CurrentCulture.NumberFormat.NumberDecimalSeparator;
             try
             {
                 using (StreamReader sr = new StreamReader(filePath))

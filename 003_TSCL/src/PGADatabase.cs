@@ -54,7 +54,8 @@ namespace TSCL
 
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            // Equal databases share a name, so the hash comes from the name as well.
+            return this.DataName == null ? 0 : this.DataName.GetHashCode();
         }
         #endregion
     }

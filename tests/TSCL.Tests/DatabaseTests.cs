@@ -1,6 +1,9 @@
 using System;
+using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using TSCL;
 using Xunit;
 
@@ -25,6 +28,8 @@ namespace TSCL.Tests
             var listed = FileWorks.GetCustomDatabaseNamesAndPaths(databases).Single();
             Assert.Equal("Benim Haritam", listed.DataName);
             Assert.Equal(target, listed.DatabasePath);
+            // The same database read twice is one entry in a set, as Equals says.
+            Assert.Single(new HashSet<PGADatabase> { listed, FileWorks.GetCustomDatabaseNamesAndPaths(databases).Single() });
 
             var loaded = FileWorks.LoadAllCustomPGAData(databases).Single();
             Assert.Equal("Benim Haritam", loaded.DataName);
@@ -35,6 +40,20 @@ namespace TSCL.Tests
             FileWorks.DeleteDatabase(listed.DatabasePath);
             Assert.False(File.Exists(target));
             Assert.Null(FileWorks.GetCustomDatabaseNamesAndPaths(databases));
+        }
+
+        [Fact]
+        public void UserDatabaseIsAddedAndLoadedUnderAPointDecimalCulture()
+        {
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("en-US");
+            string source = Path.Combine(folder, "kaynak.csv");
+            File.WriteAllLines(source, Rows);
+            string databases = Path.Combine(folder, "TasarimSpektrum2");
+
+            FileWorks.AddNewDatabase("Benim Haritam", source, Path.Combine(databases, "kaynak.csv"));
+
+            var second = FileWorks.LoadAllCustomPGAData(databases).Single().DataValues[1];
+            Assert.Equal(new[] { 40.4, 28.6, 0.45 }, new[] { second.Latitude, second.Longitude, second.PGA250 });
         }
 
         [Theory]
