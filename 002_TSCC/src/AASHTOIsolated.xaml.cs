@@ -16,7 +16,7 @@ namespace TSCC
 
         protected virtual void OnTextBoxChanged(object sender, TextChangedEventArgs e)
         {
-            TextBoxChanged(sender, e);
+            TextBoxChanged?.Invoke(sender, e);
         }
 
         private void txtEnlem_TextChanged_2(object sender, TextChangedEventArgs e)
@@ -27,7 +27,7 @@ namespace TSCC
         private void TextLostFocus(object sender, RoutedEventArgs e)
         {
             // Raised directly, with no overridable hook like the one TextBoxChanged has.
-            TextBoxLostFocus(sender, e);
+            TextBoxLostFocus?.Invoke(sender, e);
         }
 
         /// <summary>

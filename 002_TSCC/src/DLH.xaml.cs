@@ -16,12 +16,12 @@ namespace TSCC
 
         protected virtual void OnTextBoxChanged(object sender, TextChangedEventArgs e)
         {
-            TextBoxChanged(sender, e);
+            TextBoxChanged?.Invoke(sender, e);
         }
 
         protected virtual void OnTextBoxLostFocus(object sender, RoutedEventArgs e)
         {
-            TextBoxLostFocus(sender, e);
+            TextBoxLostFocus?.Invoke(sender, e);
         }
 
         private void TextBox_TextChanged(object sender, TextChangedEventArgs e)
