@@ -20,8 +20,9 @@ namespace TasarimSpektrum_2
             FlowDocument tempDoc = new FlowDocument();
             TextRange start = new TextRange(tempDoc.ContentStart, tempDoc.ContentEnd);
             // The RTF is loaded into a new document that is then given to the reader. The stream
-            // is left open.
+            // is closed once it is read.
             start.Load(fileStream, DataFormats.Rtf);
+            fileStream.Close();
 
             reader.Document = tempDoc;
         }

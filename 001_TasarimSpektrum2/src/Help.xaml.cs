@@ -21,6 +21,9 @@ namespace TasarimSpektrum_2
             {
                 string resourcesPath = System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Resources", "help.xps");
                 XpsDocument xpsDocument = new XpsDocument(resourcesPath, FileAccess.Read);
+                // The viewer reads pages from the file while it is shown, so the file is closed
+                // with the window.
+                this.Closed += (s, args) => xpsDocument.Close();
                 dViewer.Document = xpsDocument.GetFixedDocumentSequence();
             }
             catch (Exception ex)

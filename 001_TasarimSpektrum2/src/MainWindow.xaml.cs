@@ -634,7 +634,11 @@ namespace TasarimSpektrum_2
                         OxyPlot.Wpf.PngExporter.Export(chartModel.PlotModel, stream, Convert.ToInt32(Convert.ToDouble(this.txtExportWidth.Text)), Convert.ToInt32(Convert.ToDouble(this.txtExportHeight.Text)), OxyPlot.OxyColors.White);
                         // The PNG is written to memory first and then decoded into a WPF
                         // BitmapSource, because Clipboard.SetImage takes an ImageSource.
+                        // Each reader starts from the beginning of the PNG, not where the last
+                        // one stopped.
+                        stream.Position = 0;
                         System.Drawing.Bitmap bitmap = new System.Drawing.Bitmap(stream);
+                        stream.Position = 0;
                         BitmapDecoder decoder = new PngBitmapDecoder(stream, BitmapCreateOptions.PreservePixelFormat, BitmapCacheOption.Default);
                         Clipboard.SetImage(decoder.Frames[0]);
                         bitmap.Dispose();
@@ -701,11 +705,10 @@ namespace TasarimSpektrum_2
                                     }
                                     else if (this.rbnRadioFrequency.IsChecked == true)
                                     {
-                                        // The loop starts at 1 because frequency is 1 / period: a
-                                        // first point at period 0 (the default start period
-                                        // "0,00") would give infinity, so that point is left out
-                                        // of frequency files.
-                                        for (int j = 1; j < data.Count; j++)
+                                        // Frequency is 1 / period: a first point at period 0 (the
+                                        // default start period "0,00") would give infinity, so
+                                        // only that point is left out of frequency files.
+                                        for (int j = data.Count > 0 && data[0].Key == 0 ? 1 : 0; j < data.Count; j++)
                                         {
                                             // Example: a period of 0.5 s is written as a frequency
                                             // of 2 Hz.
@@ -756,7 +759,9 @@ namespace TasarimSpektrum_2
                             {
                                 OxyPlot.Wpf.PngExporter.Export(chartModel.PlotModel, stream, 693, 520, OxyPlot.OxyColors.White);
                             }
+                            stream.Position = 0;
                             System.Drawing.Bitmap bitmap = new System.Drawing.Bitmap(stream);
+                            stream.Position = 0;
                             BitmapDecoder decoder = new PngBitmapDecoder(stream, BitmapCreateOptions.PreservePixelFormat, BitmapCacheOption.Default);
                             ImageSource source = decoder.Frames[0];
 
@@ -766,6 +771,7 @@ namespace TasarimSpektrum_2
                             // placed at one device-independent unit per pixel.
                             drawingContext.DrawImage(source, new Rect(new System.Windows.Point(30, 30), new System.Windows.Size(bitmap.Width, bitmap.Height)));
                             drawingContext.Close();
+                            bitmap.Dispose();
 
                             printDlg.PrintVisual(drawingVisual, "TasarimSpektrum2");
                         }

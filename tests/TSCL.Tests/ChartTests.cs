@@ -32,6 +32,10 @@ namespace TSCL.Tests
             Assert.Equal(1.0, series[2].Points[100].X, 6);
             Assert.Equal(0.72, series[2].Points[100].Y, 6);
 
+            // A sixth series takes the first series' colour and marker again.
+            var sixth = new ChartWindowModel(models.Concat(models.Take(1)).ToList(), title).PlotModel.Series.Cast<LineSeries>().Last();
+            Assert.Equal(series[0].Color, sixth.Color);
+
             using (var svg = new MemoryStream())
             {
                 SvgExporter.Export(chart.PlotModel, svg, 800, 600, false, null);

@@ -86,11 +86,11 @@ namespace TasarimSpektrum_2.ViewModels
                 var lineSerie = new LineSeries()
                 {
                     StrokeThickness = 2,
-                    MarkerType = (MarkerType)allMarkers[i],
+                    MarkerType = (MarkerType)allMarkers[i % allMarkers.Length],
                     MarkerSize = 1.5,
-                    MarkerStroke = OxyColor.Parse(allColors[i]),
+                    MarkerStroke = OxyColor.Parse(allColors[i % allColors.Length]),
                     CanTrackerInterpolatePoints = true,
-                    Color = OxyColor.Parse(allColors[i]),
+                    Color = OxyColor.Parse(allColors[i % allColors.Length]),
                     Title = data[i].SeriesName,
                 };
 
