@@ -195,9 +195,10 @@ namespace TSCL
         }
 
         /// <summary>
-        /// Reads only the first line (the name) of each .csv file and records its path, so whole
-        /// files are never parsed here. Returns null, not an empty collection, when the directory
-        /// is missing or holds no .csv files.
+        /// Reads only the first line (the name) of each .csv or .txt file, the files that
+        /// LoadAllCustomPGAData loads, and records its path, so whole files are never parsed here.
+        /// Returns null, not an empty collection, when the directory is missing or holds no such
+        /// files.
         /// </summary>
         public static ObservableCollection<PGADatabase> GetCustomDatabaseNamesAndPaths(string directoryPath)
         {
@@ -206,7 +207,7 @@ namespace TSCL
                 ObservableCollection<PGADatabase> customDatabaseList = null;
                 if (Directory.Exists(directoryPath))
                 {
-                    string[] databasePaths = Directory.GetFiles(directoryPath, "*.csv");
+                    string[] databasePaths = Directory.GetFiles(directoryPath).Where(path => Path.GetExtension(path).Equals(".csv") || Path.GetExtension(path).Equals(".txt")).ToArray();
                     if (databasePaths.Length > 0)
                     {
                         customDatabaseList = new ObservableCollection<PGADatabase>();

@@ -40,6 +40,10 @@ namespace TSCL.Tests
             FileWorks.DeleteDatabase(listed.DatabasePath);
             Assert.False(File.Exists(target));
             Assert.Null(FileWorks.GetCustomDatabaseNamesAndPaths(databases));
+
+            // A .txt file, the import dialog's first filter, is listed as well as loaded.
+            FileWorks.AddNewDatabase("Metin", source, Path.Combine(databases, "kaynak.txt"));
+            Assert.Equal("Metin", FileWorks.GetCustomDatabaseNamesAndPaths(databases).Single().DataName);
         }
 
         [Fact]
